@@ -429,10 +429,10 @@ public class Main : MonoBehaviour {
 		animPanelFailDefi.SetBool ("Display", false);
 	}
 	void recupererPartie(int level){
+		level3OK = false;
 		if (PlayerPrefs.HasKey (level+"") || level == -1 || level == 3 || level == -2) {
 			string strRecup = string.Empty;
 			int numDefiLevel = 0;
-			level3OK = false;
 			if (level == -1) {
 				if(currentStep == 4){
 					strRecup = "777551222666181999884335443";
@@ -667,12 +667,12 @@ public class Main : MonoBehaviour {
 								if(initTouchPos.x < (Screen.width/2)){
 									rotationCube.Rotate (new Vector3 (0, 0,signY * _division));
 									lanceRotateCamera();
-									littleCubeFace('z',(int)signX);
+									littleCubeFace('z',(int)-signY);
 								}
 								else{
 									rotationCube.Rotate (new Vector3 (-signY * _division, 0, 0));
 									lanceRotateCamera();
-									littleCubeFace('x',(int)-signX);
+									littleCubeFace('x',(int)signY);
 								}
 							}
 							else{
