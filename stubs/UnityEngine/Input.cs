@@ -21,8 +21,8 @@ namespace UnityEngine {
 		internal static double time;
 	}
 	public static class Screen {
-		public static int width { get; private set; } = 1080;
-		public static int height { get; private set; } = 1920;
+		public static int width { get; private set; }
+		public static int height { get; private set; }
 		public static void SetResolution(int width, int height, bool fullscreen) {
 			Screen.width = width;
 			Screen.height = height;

@@ -42,7 +42,6 @@ namespace UnityEngine {
 			AddComponent<Transform>();
 			scene.Add(this);
 		}
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { active = value; }
 		public T AddComponent<T>() where T : Component, new() {
