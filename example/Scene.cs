@@ -150,11 +150,12 @@ public class Scene {
 			.Select(animator => animator.name + (animator.GetInteger("Display") > 1 ? " (" + animator.GetInteger("Display") + ")" : string.Empty));
 		lines.Add("Panels: " + string.Join(", ", panels));
 		// The cube's centre and spacing from the middle values, so that a small cube still on its way shows as '?' where it is not yet.
-		Vector3[] places = Object.FindObjectsOfType<Renderer>().Select(cube => cube.transform.position).ToArray();
+		Renderer[] cubes = Object.FindObjectsOfType<Renderer>();
+		Vector3[] places = cubes.Select(cube => cube.transform.position).ToArray();
 		Vector3 centre = new Vector3(Middle(places.Select(p => p.x)), Middle(places.Select(p => p.y)), Middle(places.Select(p => p.z)));
 		float apart = Middle(places.Select(p => Math.Abs(p.x - centre.x)));
 		char[] values = Enumerable.Repeat('?', 27).ToArray();
-		foreach (Renderer cube in Object.FindObjectsOfType<Renderer>()) {
+		foreach (Renderer cube in cubes) {
 			Vector3 place = (cube.transform.position - centre) * (1 / apart);
 			int texture = Array.IndexOf(main.textureStyle, cube.material.mainTexture);
 			int value = 1 + (texture == 9 ? Array.IndexOf(main.couleurStyle, cube.material.color) : texture);
