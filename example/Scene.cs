@@ -97,9 +97,10 @@ public class Scene {
 			Engine.Call(target, word[1], arguments);
 			break;
 		case "tap":
-			GameObject tapped = GameObject.Find(command.Trim().Substring(4));
+			string name = command.Trim().Substring(4);
+			GameObject tapped = GameObject.Find(name);
 			if (tapped == null) {
-				return "Nothing on the screen is called " + command.Trim().Substring(4);
+				return "Nothing on the screen is called " + name;
 			}
 			Vector3 point = camera.WorldToScreenPoint(tapped.transform.position);
 			Fingers(TouchPhase.Began, new Vector2(point.x, point.y));

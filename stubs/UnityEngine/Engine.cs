@@ -33,13 +33,14 @@ namespace UnityEngine {
 					Resume(routine);
 				}
 			}
-			Input.touches = new Touch[0];
-			Input.keyUp = null;
-			Input.mouseUp = false;
+			ClearInput();
 		}
 		public static void Clear() {
 			GameObject.scene.Clear();
 			routines.Clear();
+			ClearInput();
+		}
+		static void ClearInput() {
 			Input.touches = new Touch[0];
 			Input.keyUp = null;
 			Input.mouseUp = false;
