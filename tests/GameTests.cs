@@ -169,7 +169,13 @@ public class GameTests {
 		Scene scene = firstStart();
 		string screen = play(scene, "tap y00+", "tap x10-", "tap y10+", "tap x00-", "key right", "key right", "tap z20+");
 		Assert.Equal("Each cube move on a line", text(screen, "Text Discover Level"));
-		screen = play(scene, "press discoverGoTo9Colors", "tap y20+", "tap y20+", "key left", "key left");
+		string first = play(scene, "press discoverGoTo9Colors", "tap y20+", "wait 1");
+		scene.Do("tap y20+");
+		// Back twice at once: the second one waits, as a tap does, for the first one's cube to come round.
+		Engine.Call(scene.main, "revenirEnArriere");
+		Engine.Call(scene.main, "revenirEnArriere");
+		Assert.Equal(cube(first), cube(scene.Do("wait 1")));
+		screen = play(scene, "key left", "key left");
 		Assert.Equal("Each layer have to be the same colors / You have one stroke", text(screen, "Text Description"));
 		string wrong = scene.Do("tap y00+");
 		Assert.Equal(cube(screen), cube(wrong));

@@ -1692,7 +1692,7 @@ public class Main : MonoBehaviour {
 		}
 	}
 	public void revenirEnArriere(){
-		if(isPlaying && anim[0].GetInteger("Display") != 2){
+		if(isPlaying && anim[0].GetInteger("Display") != 2 && !isPlayingBendCurveDiscover){
 			if(!level3OK && !aGagnee && !isCreatingChalange){
 				if(nombreDeCoup > 0){
 					if(indiceMouvement > 0){
