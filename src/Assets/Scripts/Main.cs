@@ -595,7 +595,7 @@ public class Main : MonoBehaviour {
 				initTouchPos = Input.GetTouch(0).position;
 				Vector3 verif = valueOfVector(rotationCube.rotation.eulerAngles);
 				int num = 45;
-				if(((int)verif.x)%num <1 && ((int)verif.x)%num >-1 && (((int)verif.y))%num <1  && (((int)verif.y))%num >-1 && ((int)verif.z)%num <1 && ((int)verif.z)%num >-1){
+				if(((int)verif.x)%num <1 && ((int)verif.x)%num >-1 && ((int)verif.y)%num <1  && ((int)verif.y)%num >-1 && ((int)verif.z)%num <1 && ((int)verif.z)%num >-1){
 					beganRotationCube = rotationCube.rotation;
 				}
 				else{
@@ -765,9 +765,7 @@ public class Main : MonoBehaviour {
 		}
 		aGagnee = aGagner();
 	}
-	void moveCube(char axe, char sens, int parXHit, int parYHit){
-		int xHit = parXHit;
-		int yHit = parYHit;
+	void moveCube(char axe, char sens, int xHit, int yHit){
 		switch (axe) {
 		case 'x':
 			if (sens == '+') {
@@ -777,9 +775,9 @@ public class Main : MonoBehaviour {
 							if(savePosition[i,j,k].y == xHit && savePosition[i,j,k].z == yHit){
 								if(savePosition[i,j,k].x == 0){
 									if (modedejeu != -1) {
-										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'x', new Vector3(2,(int)xHit,(int)yHit)));
+										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'x', new Vector3(2,xHit,yHit)));
 									} else {
-										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'x', new Vector3(2,(int)xHit,(int)yHit));
+										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'x', new Vector3(2,xHit,yHit));
 									}
 								}
 								else
@@ -800,9 +798,9 @@ public class Main : MonoBehaviour {
 							if(savePosition[i,j,k].y == xHit && savePosition[i,j,k].z == yHit){
 								if(savePosition[i,j,k].x == 2){
 									if (modedejeu != -1) {
-										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'x', new Vector3(0,(int)xHit,(int)yHit)));
+										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'x', new Vector3(0,xHit,yHit)));
 									} else {
-										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'x', new Vector3(0,(int)xHit,(int)yHit));
+										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'x', new Vector3(0,xHit,yHit));
 									}
 								}
 								else savePosition[i,j,k].x++;
@@ -825,9 +823,9 @@ public class Main : MonoBehaviour {
 							if(savePosition[i,j,k].x == xHit && savePosition[i,j,k].z == yHit){
 								if(savePosition[i,j,k].y == 0){
 									if (modedejeu != -1) {
-										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'y', new Vector3((int)xHit,2,(int)yHit)));
+										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'y', new Vector3(xHit,2,yHit)));
 									} else {
-										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'y', new Vector3((int)xHit,2,(int)yHit));
+										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'y', new Vector3(xHit,2,yHit));
 									}
 								}
 								else savePosition[i,j,k].y--;
@@ -847,9 +845,9 @@ public class Main : MonoBehaviour {
 							if(savePosition[i,j,k].x == xHit && savePosition[i,j,k].z == yHit){
 								if(savePosition[i,j,k].y == 2){
 									if (modedejeu != -1) {
-										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'y', new Vector3((int)xHit,0,(int)yHit)));
+										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'y', new Vector3(xHit,0,yHit)));
 									} else {
-										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'y', new Vector3((int)xHit,0,(int)yHit));
+										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'y', new Vector3(xHit,0,yHit));
 									}
 								}
 								else savePosition[i,j,k].y++;
@@ -872,9 +870,9 @@ public class Main : MonoBehaviour {
 							if(savePosition[i,j,k].x == xHit && savePosition[i,j,k].y == yHit){
 								if(savePosition[i,j,k].z == 0){
 									if (modedejeu != -1) {
-										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'z', new Vector3((int)xHit,(int)yHit,2)));
+										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'z', new Vector3(xHit,yHit,2)));
 									} else {
-										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'z', new Vector3((int)xHit,(int)yHit,2));
+										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'z', new Vector3(xHit,yHit,2));
 									}
 								}
 								else savePosition[i,j,k].z--;
@@ -895,9 +893,9 @@ public class Main : MonoBehaviour {
 							if(savePosition[i,j,k].x == xHit && savePosition[i,j,k].y == yHit){
 								if(savePosition[i,j,k].z == 2){
 									if (modedejeu != -1) {
-										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'z', new Vector3((int)xHit,(int)yHit,0)));
+										StartCoroutine(bendCurve(i,j,k, xHit,yHit, 'z', new Vector3(xHit,yHit,0)));
 									} else {
-										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'z', new Vector3((int)xHit,(int)yHit,0));
+										lanceBendCurveDiscover(i,j,k, xHit,yHit, 'z', new Vector3(xHit,yHit,0));
 									}
 								}	
 								else savePosition[i,j,k].z++;
