@@ -749,7 +749,7 @@ public class Main : MonoBehaviour {
 					}
 					else if(hit.collider.name == "Little Cube"){//Ici c'est le petit cube
 						rotationCube.rotation = Quaternion.identity;
-						for (int i = 0; i < 6; i++) {
+						for (int i = 0; i < littleCubePlacement.Length; i++) {
 							littleCubePlacement[i] = i;
 						}
 						littleCube.GetChild(0).GetComponent<TextMesh>().text = "A";
@@ -1222,7 +1222,7 @@ public class Main : MonoBehaviour {
 				int dim2 = 0;
 				for(int i = 0; i < 3; i += 2){
 					int [] tableauCouleur = new int[10];
-					for(int idebug = 1; idebug < 10; idebug ++){
+					for(int idebug = 1; idebug < tableauCouleur.Length; idebug ++){
 						tableauCouleur[idebug] = 0;
 					}
 					if(idim == 0){
@@ -1675,18 +1675,18 @@ public class Main : MonoBehaviour {
 		} else {
 			sens = '+';
 		}
-		if(indiceMouvement < 5){
+		if(indiceMouvement < mouvementLine.Length){
 			mouvementLine[indiceMouvement] = new MovementLine(axe,sens,xHit,yHit);
 			indiceMouvement ++;
 		} else {
-			for(int i = 0; i < 5 - 1; i++){
+			for(int i = 0; i < mouvementLine.Length - 1; i++){
 				if(mouvementLine[i] == null){
 					Debug.Log ("mouvement line " + i + " is null");
 				}
 				mouvementLine[i] = mouvementLine[i+1];
 			}
-			mouvementLine[5-1] = new MovementLine(axe,sens,xHit,yHit);
-			indiceMouvement = 5;
+			mouvementLine[mouvementLine.Length-1] = new MovementLine(axe,sens,xHit,yHit);
+			indiceMouvement = mouvementLine.Length;
 		}
 	}
 	public void revenirEnArriere(){
