@@ -451,7 +451,7 @@ public class Main : MonoBehaviour {
 				strRecup = "327984651468135792519276843";
 			} else if (level == 3) {
 				//cette zone contient tout le systeme du challenge 
-				int _dClr = 0;
+				int defiLevelDifficulty = 0;
 				if(PlayerPrefs.GetInt("DefiDone") == 1 || PlayerPrefs.GetFloat("TimeLeftDefi") <= 0){
 					if(isTimeToWaitDone()){
 						anim[7].SetBool("Display",false);
@@ -475,7 +475,7 @@ public class Main : MonoBehaviour {
 
 						nombreDeCoup = int.Parse(string.Empty + strLevelDefi[indiceDefi][31]);
 						numDefiLevel = int.Parse(string.Empty + strLevelDefi[indiceDefi][28]);
-						_dClr = int.Parse(string.Empty + strLevelDefi[indiceDefi][34]);
+						defiLevelDifficulty = int.Parse(string.Empty + strLevelDefi[indiceDefi][34]);
 						modedejeu = numDefiLevel;
 
 						txtNombreDeCoup.text = string.Empty + nombreDeCoup;
@@ -483,7 +483,7 @@ public class Main : MonoBehaviour {
 						PlayerPrefs.SetInt("indiceDefi",indiceDefi);
 						PlayerPrefs.SetInt("DefiNombreDeCoup",nombreDeCoup);
 						PlayerPrefs.SetInt("DefiLevel",numDefiLevel);
-						PlayerPrefs.SetInt("DefiLevelDifficulty",_dClr);
+						PlayerPrefs.SetInt("DefiLevelDifficulty",defiLevelDifficulty);
 						PlayerPrefs.SetInt("DefiDone",0);
 						txtTimeLeft.text = string.Empty + timeLeftDefiMax;
 						currentTimeLeft = timeLeftDefiMax;
