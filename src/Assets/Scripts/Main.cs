@@ -1158,12 +1158,12 @@ public class Main : MonoBehaviour {
 		bool gagne = false;
 		if(modedejeu == 0 || modedejeu == 1){
 			for(int idim = 0; idim < 3; idim ++){
-				bool appui = false;
+				bool couleurDifferente = false;
 				int dim0 = 0;
 				int dim1 = 0;
 				int dim2 = 0;
 				for(int i = 0; i < 3; i ++){
-					int inint = -1;
+					int couleurAttendue = -1;
 					if(idim == 0){
 						dim0 = i;
 					}
@@ -1175,7 +1175,7 @@ public class Main : MonoBehaviour {
 					}
 					for(int j = 0; j < 3; j++){
 						if(modedejeu == 1){
-							inint = -1;
+							couleurAttendue = -1;
 						}
 						if(idim == 0){
 							dim1 = j;
@@ -1196,11 +1196,11 @@ public class Main : MonoBehaviour {
 							else{
 								dim1 = k;
 							}
-							if(inint == -1){
-								inint = couleurCube[dim0,dim1,dim2];
+							if(couleurAttendue == -1){
+								couleurAttendue = couleurCube[dim0,dim1,dim2];
 							}
-							if(inint != couleurCube[dim0,dim1,dim2]){
-								appui = true;
+							if(couleurAttendue != couleurCube[dim0,dim1,dim2]){
+								couleurDifferente = true;
 								k=3;
 								j=3;
 								i=3;
@@ -1209,7 +1209,7 @@ public class Main : MonoBehaviour {
 					}
 
 				}
-				if(!appui){
+				if(!couleurDifferente){
 					gagne = true;
 					idim = 3;
 				}
@@ -1222,8 +1222,8 @@ public class Main : MonoBehaviour {
 				int dim2 = 0;
 				for(int i = 0; i < 3; i += 2){
 					int [] tableauCouleur = new int[10];
-					for(int idebug = 1; idebug < tableauCouleur.Length; idebug ++){
-						tableauCouleur[idebug] = 0;
+					for(int couleur = 1; couleur < tableauCouleur.Length; couleur ++){
+						tableauCouleur[couleur] = 0;
 					}
 					if(idim == 0){
 						dim0 = i;
