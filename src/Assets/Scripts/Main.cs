@@ -331,13 +331,13 @@ public class Main : MonoBehaviour {
 	void recupererDefi(){
 		string strRecup = strLevelDefi[PlayerPrefs.GetInt("indiceDefi")];
 		int levelDefi = PlayerPrefs.GetInt("DefiLevel");
-		int indiceTest = 0;
+		int indiceRecup = 0;
 		for (int i = 0; i < 3; i++) {
 			for (int j = 0; j < 3; j++) {
 				for (int k = 0; k < 3; k++) {
-					int valInt = (int.Parse(string.Empty + strRecup[indiceTest]));
+					int valInt = (int.Parse(string.Empty + strRecup[indiceRecup]));
 					couleurCube [i, j, k] = valInt;
-					indiceTest++;
+					indiceRecup++;
 					if(levelDefi != 2){
 						cube[i,j,k].GetComponent<Renderer>().material.color = couleurStyle[valInt-1];
 						cube[i,j,k].GetComponent<Renderer>().material.mainTexture = textureStyle[9];
@@ -533,13 +533,13 @@ public class Main : MonoBehaviour {
 					break;
 				}
 			}
-			int indiceTest = 0;
+			int indiceRecup = 0;
 			for (int i = 0; i < 3; i++) {
 				for (int j = 0; j < 3; j++) {
 					for (int k = 0; k < 3; k++) {
-						int valInt = (int.Parse(string.Empty + strRecup[indiceTest]));
+						int valInt = (int.Parse(string.Empty + strRecup[indiceRecup]));
 						couleurCube [i, j, k] = valInt;
-						indiceTest++;
+						indiceRecup++;
 						if(modedejeu != 2 && modedejeu != -2){
 							cube[i,j,k].GetComponent<Renderer>().material.color = couleurStyle[valInt-1];
 							cube[i,j,k].GetComponent<Renderer>().material.mainTexture = textureStyle[9];
@@ -714,20 +714,20 @@ public class Main : MonoBehaviour {
 				Ray ray = camera.ScreenPointToRay(Input.mousePosition);
 				if (Physics.Raycast (ray, out hit)) {
 					if(hit.collider!=null && hit.collider.name != "Little Cube"){//Ici c'est un cube
-						int val1 = (int)char.GetNumericValue (hit.transform.name [1]);
-						int val2 = (int)char.GetNumericValue (hit.transform.name [2]);
+						int xHit = (int)char.GetNumericValue (hit.transform.name [1]);
+						int yHit = (int)char.GetNumericValue (hit.transform.name [2]);
 						bool actionSurlaBonneSection = false;
 						faceSurbrillance.transform.position = hit.collider.transform.position;
 						faceSurbrillance.transform.rotation = hit.collider.transform.rotation;
 						faceSurbrillance.GetComponent<Animator>().SetTrigger("Display");
 						if (modedejeu == -1) {
-							actionSurlaBonneSection = pushLineDiscover (val1, val2, hit.transform.name [0], hit.transform.name [3]);
+							actionSurlaBonneSection = pushLineDiscover (xHit, yHit, hit.transform.name [0], hit.transform.name [3]);
 						} else if(level3OK) {
 							actionSurlaBonneSection = !animPanelFailDefi.GetBool("Display");
 						}
 						if (modedejeu != -2 && modedejeu != -1 && !level3OK || actionSurlaBonneSection && !isPlayingBendCurveDiscover) {
-							moveCube(hit.transform.name [0], hit.transform.name [3], val1, val2);
-							sauverCoup(hit.transform.name [0], hit.transform.name [3], val1, val2);
+							moveCube(hit.transform.name [0], hit.transform.name [3], xHit, yHit);
+							sauverCoup(hit.transform.name [0], hit.transform.name [3], xHit, yHit);
 							if (isPlaying) {	//compter les coups uniquement si le jeu est jouable
 								if(!level3OK)
 								{
@@ -786,10 +786,10 @@ public class Main : MonoBehaviour {
 						}
 					}
 				}
-				int testcoul = couleurCube[2,xHit,yHit];
+				int couleurTemp = couleurCube[2,xHit,yHit];
 				couleurCube[2,xHit,yHit] = couleurCube[0,xHit,yHit];
 				couleurCube[0,xHit,yHit] = couleurCube[1,xHit,yHit];
-				couleurCube[1,xHit,yHit] = testcoul;
+				couleurCube[1,xHit,yHit] = couleurTemp;
 			}
 			else {
 				for(int i = 0;i<3;i++){
@@ -809,10 +809,10 @@ public class Main : MonoBehaviour {
 						}
 					}
 				}
-				int testcoul = couleurCube[0,xHit,yHit];
+				int couleurTemp = couleurCube[0,xHit,yHit];
 				couleurCube[0,xHit,yHit] = couleurCube[2,xHit,yHit];
 				couleurCube[2,xHit,yHit] = couleurCube[1,xHit,yHit];
-				couleurCube[1,xHit,yHit] = testcoul;
+				couleurCube[1,xHit,yHit] = couleurTemp;
 			}
 			break;
 		case 'y':
@@ -833,10 +833,10 @@ public class Main : MonoBehaviour {
 						}
 					}
 				}
-				int testcoul = couleurCube[xHit,2,yHit];
+				int couleurTemp = couleurCube[xHit,2,yHit];
 				couleurCube[xHit,2,yHit] = couleurCube[xHit,0,yHit];
 				couleurCube[xHit,0,yHit] = couleurCube[xHit,1,yHit];
-				couleurCube[xHit,1,yHit] = testcoul;
+				couleurCube[xHit,1,yHit] = couleurTemp;
 			}
 			else{
 				for(int i = 0;i<3;i++){
@@ -856,10 +856,10 @@ public class Main : MonoBehaviour {
 						}
 					}
 				}
-				int testcoul = couleurCube[xHit,0,yHit];
+				int couleurTemp = couleurCube[xHit,0,yHit];
 				couleurCube[xHit,0,yHit] = couleurCube[xHit,2,yHit];
 				couleurCube[xHit,2,yHit] = couleurCube[xHit,1,yHit];
-				couleurCube[xHit,1,yHit] = testcoul;
+				couleurCube[xHit,1,yHit] = couleurTemp;
 			}
 			break;
 		case 'z':
@@ -881,10 +881,10 @@ public class Main : MonoBehaviour {
 						}
 					}
 				}
-				int testcoul = couleurCube[xHit,yHit,2];
+				int couleurTemp = couleurCube[xHit,yHit,2];
 				couleurCube[xHit,yHit,2] = couleurCube[xHit,yHit,0];
 				couleurCube[xHit,yHit,0] = couleurCube[xHit,yHit,1];
-				couleurCube[xHit,yHit,1] = testcoul;
+				couleurCube[xHit,yHit,1] = couleurTemp;
 			}
 			else{
 				for(int i = 0;i<3;i++){
@@ -904,10 +904,10 @@ public class Main : MonoBehaviour {
 						}
 					}
 				}
-				int testcoul = couleurCube[xHit,yHit,0];
+				int couleurTemp = couleurCube[xHit,yHit,0];
 				couleurCube[xHit,yHit,0] = couleurCube[xHit,yHit,2];
 				couleurCube[xHit,yHit,2] = couleurCube[xHit,yHit,1];
-				couleurCube[xHit,yHit,1] = testcoul;
+				couleurCube[xHit,yHit,1] = couleurTemp;
 			}
 			break;
 		}
@@ -1474,10 +1474,10 @@ public class Main : MonoBehaviour {
 			isPlaying = true;
 		}
 		modedejeu = level;
-		string aledebug = rotationCube.rotation.eulerAngles + "\n";
+		string strDebug = rotationCube.rotation.eulerAngles + "\n";
 		rotationCube.rotation = Quaternion.identity;
-		aledebug += string.Empty + rotationCube.rotation.eulerAngles;
-		txtFPS.text = aledebug;
+		strDebug += string.Empty + rotationCube.rotation.eulerAngles;
+		txtFPS.text = strDebug;
 		modeTurnCube = true;
 		isEclate = false;
 		txtNombreDeCoup.color = Color.white;
